@@ -1,0 +1,13 @@
+namespace Game
+{
+    /// <summary>
+    /// Elemental or physical kinds of status effect.
+    /// </summary>
+    public enum StatusEffectType
+    {
+        Fire,
+        Ice,
+        Water,
+        Physical
+    }
+}
