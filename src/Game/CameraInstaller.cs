@@ -5,10 +5,17 @@ using Zenject;
 namespace Game
 {
     /// <summary>
-    /// Plain class with no members that does not derive from Installer, so it adds no bindings.
+    /// Binds the scene's camera, which CatAttackController uses to turn the mouse position into a
+    /// world point.
     /// </summary>
-    public class CameraInstaller
+    [System.Serializable]
+    public class CameraInstaller : Installer
     {
-    
+        [SerializeField] private Camera _camera;
+
+        public override void InstallBindings()
+        {
+            Container.Bind<Camera>().FromInstance(_camera).AsSingle();
+        }
     }
 }

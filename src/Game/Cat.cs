@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
 
@@ -38,6 +39,14 @@ namespace Game
         {
             _treeManager = treeManager;
             _bloodEffectFactory = bloodEffectFactory;
+
+            // The heritage comes from the tree's current cat: its blood type and inherited ability.
+            var treeCat = treeManager.CurrentCat;
+            _heritage = new Heritage();
+            _heritage.SetBloodType(treeCat.BloodType);
+            _heritage.SetAbility(treeCat.InheritedAbility is { } ability
+                ? new HashSet<AbilityType> { ability }
+                : new HashSet<AbilityType>());
         }
         
         public void Initialize()

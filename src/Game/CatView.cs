@@ -1,10 +1,11 @@
 using System;
+using Game.Core;
 using UnityEngine;
 using Zenject;
 
 namespace Game
 {
-    public sealed class CatView : MonoBehaviour, ICatView
+    public sealed class CatView : MonoBehaviour, ICatView, IDamageable
     {
         public event Action OnTeleport;
 
@@ -35,6 +36,14 @@ namespace Game
 
         public void SetHealth(int currentHealth, int maxHealth)
         {
+        }
+
+        /// <summary>
+        /// The body hands the hits it takes to the cat.
+        /// </summary>
+        public void TakeDamage(int value)
+        {
+            _cat.TakeDamage(value);
         }
 
         private void OnTriggerEnter2D(Collider2D other)

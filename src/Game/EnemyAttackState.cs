@@ -53,6 +53,7 @@ namespace Game
             
             // The cooldown is the inverse of the rate; a rate of 2 gives an attack every 0.5 s.
             _context.NextAttackTime = Time.time + 1 / _context.Enemy.AttackRate;
+            _context.Ability.Attack(_context.Enemy, _context.EnemyPosition, _context.TargetPosition);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Game
 
         private ICatView _catView;
         private IEnemyAbilityFactory _abilityFactory;
+        private IProjectileSpawner _projectileSpawner;
         private Enemy _enemy;
         private IEnemyAbility _ability;
         private EnemyStateMachine _stateMachine;
@@ -27,10 +28,11 @@ namespace Game
         public Enemy Enemy => _enemy;
 
         [Inject]
-        public void Construct(ICatView catView, IEnemyAbilityFactory abilityFactory)
+        public void Construct(ICatView catView, IEnemyAbilityFactory abilityFactory, IProjectileSpawner projectileSpawner)
         {
             _catView = catView;
             _abilityFactory = abilityFactory;
+            _projectileSpawner = projectileSpawner;
         }
         
         /// <summary>
@@ -69,6 +71,7 @@ namespace Game
             // Subscribing before the first SetState keeps a death during the first tick from being
             // missed.
             _enemy.OnDied += OnEnemyDied;
+            _enemy.OnAttack += _projectileSpawner.CreateProjectile;
             
             _stateMachine.SetState(_chaseState);
         }

@@ -64,7 +64,8 @@ namespace Game
             Vector2 enemyPosition,
             Vector2 targetPosition
             )
-        { 
+        {
+            enemy.RaiseAttack(ProjectileLaunchData.FromEnemy(enemy, enemyPosition, targetPosition));
         }
         
         /// <summary>

@@ -66,6 +66,7 @@ namespace Game
             Vector2 enemyPosition,
             Vector2 targetPosition)
         {
+            enemy.RaiseAttack(ProjectileLaunchData.FromEnemy(enemy, enemyPosition, targetPosition));
         }
     }
 }

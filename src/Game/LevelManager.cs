@@ -4,6 +4,7 @@ using System.Collections;
 using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Zenject;
 
 namespace Game
 {
@@ -35,6 +36,13 @@ namespace Game
         public event Action OnStartNextRoom;
         public event Action OnRoomCleared;
         public event Action<int, int> OnEnemiesCountChanged;
+
+        [Inject]
+        private void Construct(ICat cat)
+        {
+            // The cat's death ends the level as a loss.
+            cat.OnDied += () => EndGame(false);
+        }
 
         private void Start()
         {

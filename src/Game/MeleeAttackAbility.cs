@@ -29,6 +29,7 @@ namespace Game
             Vector2 targetPosition
             )
         {
+            enemy.RaiseAttack(ProjectileLaunchData.FromEnemy(enemy, enemyPosition, targetPosition));
         }
     }
 }

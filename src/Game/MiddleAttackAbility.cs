@@ -44,6 +44,7 @@ namespace Game
             Vector2 enemyPosition,
             Vector2 targetPosition)
         {
+            enemy.RaiseAttack(ProjectileLaunchData.FromEnemy(enemy, enemyPosition, targetPosition));
         }
     }
 }

@@ -1,4 +1,4 @@
-using CatDynasty.Game;
+using Game;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using System;
-using CatDynasty.Game;
+using Game;
 using Zenject;
 
 namespace UI

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UI
@@ -10,6 +11,8 @@ namespace UI
         [SerializeField] 
         private GameObject _heart;
 
+        private readonly List<GameObject> _hearts = new();
+
         private void Start()
         {
         }
@@ -19,6 +22,15 @@ namespace UI
         /// </summary>
         public void SetHealth(int currentHealth, int maxHealth)
         {
+            // One heart a point of health: the heart object is the first, copies beside it the rest.
+            if (_hearts.Count == 0)
+                _hearts.Add(_heart);
+
+            while (_hearts.Count < maxHealth)
+                _hearts.Add(Instantiate(_heart, _heart.transform.parent));
+
+            for (int i = 0; i < _hearts.Count; i++)
+                _hearts[i].SetActive(i < currentHealth);
         }
     }
 }

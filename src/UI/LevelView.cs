@@ -17,6 +17,7 @@ namespace UI
         /// </summary>
         public void ShowLevelFinishWinPanel()
         {
+            _levelFinishWinPanel.SetActive(true);
         }
 
         /// <summary>
@@ -24,6 +25,7 @@ namespace UI
         /// </summary>
         public void ShowLevelFinishLossPanel()
         {
+            _levelFinishLossPanel.SetActive(true);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using CatDynasty.Game;
+using Game;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
