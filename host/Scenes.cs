@@ -174,13 +174,14 @@ namespace Host
 
         private static EnemyConfig EnemyConfig(EnemyAbilityType type)
         {
-            // Health, speed, attacks a second, range, damage.
+            // Health, speed, attacks a second, range, damage. The middle and tank abilities stop
+            // within 0.25 of their range, so a range of 5 or more lets them reach the attack band.
             var (health, speed, rate, range, damage) = type switch
             {
                 EnemyAbilityType.MeleeAttack => (3, 2f, 1f, 1.2f, 1),
-                EnemyAbilityType.MiddleAttack => (3, 1.5f, 0.7f, 4f, 1),
+                EnemyAbilityType.MiddleAttack => (3, 1.5f, 0.7f, 5f, 1),
                 EnemyAbilityType.FlyAttack => (2, 2.5f, 0.7f, 3f, 1),
-                EnemyAbilityType.TankAttack => (6, 1f, 0.5f, 3f, 2),
+                EnemyAbilityType.TankAttack => (6, 1f, 0.5f, 5f, 2),
                 _ => (2, 3f, 1f, 3f, 1)
             };
             return Set(ScriptableObject.CreateInstance<EnemyConfig>(), "_ability", type, "_defaultSprite", Placeholder($"enemy_{type}"),

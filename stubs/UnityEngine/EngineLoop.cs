@@ -277,7 +277,7 @@ namespace UnityEngine
                 foreach (var field in type.GetFields(Members))
                 {
                     bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField));
-                    if (serialized && !field.IsInitOnly && !field.IsNotSerialized && IsSerializable(field.FieldType))
+                    if (serialized && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) && IsSerializable(field.FieldType))
                         field.SetValue(target, Remap(field.GetValue(source), map));
                 }
             }
