@@ -95,7 +95,7 @@ namespace Zenject
         /// <summary>
         /// The instances of this container's own bindings with that contract, in binding order.
         /// </summary>
-        public List<T> ResolveAll<T>() =>
+        internal List<T> ResolveAll<T>() =>
             _bindings.Where(b => b.Contracts.Contains(typeof(T))).Select(Instance).Distinct().Cast<T>().ToList();
 
         /// <summary>
