@@ -25,6 +25,7 @@ namespace UnityEngine
         private static readonly List<GameObject> _pendingDestroy = new();
         private static readonly List<Coroutine> _coroutines = new();
         private static readonly Dictionary<(Type, string), MethodInfo> _messages = new();
+        private static readonly Dictionary<Type, int> _orders = new();
         private static HashSet<(Collider2D, Collider2D)> _overlaps = new();
         private static bool _loading;
         private static int? _pendingScene;
@@ -435,7 +436,14 @@ namespace UnityEngine
         private static List<Component> LiveComponents() => Ordered(_objects.SelectMany(g => g.Components)).ToList();
 
         private static IEnumerable<Component> Ordered(IEnumerable<Component> components) =>
-            components.OrderBy(c => c.GetType().GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0).ToList();
+            components.OrderBy(c => Order(c.GetType())).ToList();
+
+        private static int Order(Type type)
+        {
+            if (!_orders.TryGetValue(type, out int order))
+                _orders[type] = order = type.GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+            return order;
+        }
 
         private static List<GameObject> Hierarchy(GameObject root)
         {
