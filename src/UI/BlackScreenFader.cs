@@ -56,11 +56,14 @@ namespace UI
         {
             _currentTween?.Kill();
 
-            _currentTween = _canvasGroup.DOFade(0f, _fadeOutDuration);
-            yield return _currentTween.WaitForCompletion();
+            Tween fade = _currentTween = _canvasGroup.DOFade(0f, _fadeOutDuration);
+            yield return fade.WaitForCompletion();
 
-            // Input is released only after the fade to transparent completes; if the tween is
-            // killed early this step may not run.
+            // Input is released only after this fade ends; a newer fade that killed it keeps input
+            // as it set it.
+            if (fade != _currentTween)
+                yield break;
+
             _canvasGroup.blocksRaycasts = false;
             _canvasGroup.interactable = false;
         }
