@@ -433,9 +433,9 @@ namespace UnityEngine
             }
         }
 
-        private static List<Component> LiveComponents() => Ordered(_objects.SelectMany(g => g.Components)).ToList();
+        private static List<Component> LiveComponents() => Ordered(_objects.SelectMany(g => g.Components));
 
-        private static IEnumerable<Component> Ordered(IEnumerable<Component> components) =>
+        private static List<Component> Ordered(IEnumerable<Component> components) =>
             components.OrderBy(c => Order(c.GetType())).ToList();
 
         private static int Order(Type type)
