@@ -6,6 +6,6 @@ namespace Game
     public interface IProjectilePool
     {
         IProjectile Spawn(ProjectileLaunchData data);
-        void Despawn(IProjectile coin);
+        void Despawn(IProjectile projectile);
     }
 }

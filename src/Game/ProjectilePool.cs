@@ -23,11 +23,11 @@ namespace Game
             return projectile;
         }
 
-        public void Despawn(IProjectile coin)
+        public void Despawn(IProjectile projectile)
         {
-            var projectile = (Projectile)coin;
-            projectile.gameObject.SetActive(false);
-            _released.Push(projectile);
+            var pooled = (Projectile)projectile;
+            pooled.gameObject.SetActive(false);
+            _released.Push(pooled);
         }
     }
 }
