@@ -5,6 +5,6 @@ namespace Game
     /// </summary>
     public interface IProjectileSpawner
     {
-        void CreateProjectile(ProjectileLaunchData position);
+        void CreateProjectile(ProjectileLaunchData data);
     }
 }

@@ -28,9 +28,9 @@ namespace Game
             _cat.OnAttack -= CreateProjectile;
         }
 
-        public void CreateProjectile(ProjectileLaunchData position)
+        public void CreateProjectile(ProjectileLaunchData data)
         {
-            _pool.Spawn(position);
+            _pool.Spawn(data);
         }
     }
 }
